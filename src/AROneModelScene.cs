@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using Lean.Touch;
-using Nirvana;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

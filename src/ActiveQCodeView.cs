@@ -161,7 +161,7 @@ public class ActiveQCodeView : MonoBehaviour
     public string GetServiceIP()
     {
         //返回服务器IP
-        return "https://activation.example:8403/";
+        return System.Environment.GetEnvironmentVariable("ARGARBAGE_SERVICE_IP") ?? "https://activation.example:8403/";
     }
 
 }

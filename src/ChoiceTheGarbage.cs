@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using Lean.Touch;
-using Nirvana;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -69,6 +69,6 @@ public class Judgment : MonoBehaviour
     public string GetServiceIP()
     {
         //返回服务器IP
-        return "https://activation.example:8403/";
+        return System.Environment.GetEnvironmentVariable("ARGARBAGE_SERVICE_IP") ?? "https://activation.example:8403/";
     }
 }

@@ -49,7 +49,7 @@ public class MainMenu : MonoBehaviour
 
         // The settings strip starts out of view. isStrech starts false, so this position must
         // match the hidden state that __SettingBtn toggles between (600 hidden, -267 shown).
-        m_maskUI.anchoredPosition = new Vector2(0, 588);
+        m_maskUI.anchoredPosition = new Vector2(0, 600);
     }
 
     void Start()

@@ -58,7 +58,7 @@ public class QuestionScene : MonoBehaviour
         {
             // The integer Random.Range excludes its maximum, so ids drawn run from 0 to Count-1.
             int a = Random.Range(0, QuestionListMgr.instance.idDataDic.Count);
-            if (m_QuestionList.ContainsKey(a) == false)
+            if (m_QuestionList.ContainsValue(QuestionListMgr.instance.GetDataById(a)) == false)
             {
                 m_QuestionList.Add(index, QuestionListMgr.instance.GetDataById(a));
                 index++;
@@ -127,6 +127,10 @@ public class QuestionScene : MonoBehaviour
         }
         else{
             Debug.Log("答错了");
+        }
+        if (QuestionIndex < m_QuestionList.Count)
+        {
+            SetQuestion();
         }
     }
 

@@ -1,6 +1,4 @@
 using DG.Tweening;
-using Lean.Touch;
-using Nirvana;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
