@@ -155,6 +155,7 @@ namespace UnityEngine
         public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         public static double time;
         public static int frame;
+        static int loadFrame = -1;
         public static string sceneName;
         public static bool quit;
         /// <summary>Exceptions thrown by scripts, logged as Unity logs them.</summary>
@@ -166,13 +167,15 @@ namespace UnityEngine
         static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         public static IEnumerable<GameObject> Objects { get { return objects.ToList(); } }
-        public static bool Busy { get { return pending != null || DG.Tweening.DOTween.TotalPlayingTweens() > 0; } }
+        /// <summary>A scene load is due or ran this frame (its Starts are next), or a tween runs.</summary>
+        public static bool Busy { get { return pending != null || loadFrame == frame || DG.Tweening.DOTween.TotalPlayingTweens() > 0; } }
 
         /// <summary>Builds a scene at once: the old scene's objects go, the builder runs, then Awake/OnEnable.</summary>
         public static void LoadScene(string name)
         {
             foreach (GameObject go in objects.ToList()) if (!go.kept) Destroy(go);
             sceneName = name;
+            loadFrame = frame;
             int first = objects.Count;
             building = true;
             try { scenes[name](); } finally { building = false; }

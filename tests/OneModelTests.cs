@@ -1,0 +1,63 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class OneModelTests : Play
+{
+    static AROneModelScene Scene { get { return Get<AROneModelScene>("AROneModelScene"); } }
+    static int Scored { get { return int.Parse(Scene.m_Right.text) + int.Parse(Scene.m_Wrong.text); } }
+
+    static GarbageInfoListBean[] Items()
+    {
+        return Scene.m_Garbagelist.Select(g => GarbageInfoListMgr.instance.GetDataById(g.name)).ToArray();
+    }
+
+    [Fact]
+    public void J14_ChosenBinGetsFourItemsAndTheFirstPickScores()
+    {
+        Begin("MainMenu");
+        Do("click AROneModelBtn", "scan rubbishONE");
+        Assert.True(Open("SetTrashPanel"));
+        Do("click WetToggle");
+        Assert.False(Open("SetTrashPanel"));
+        Assert.Equal(Scene.m_Trash_tex[4], Scene.m_Trash_ma.mainTexture);
+        Assert.Equal(new[] { "dry", "harmful", "recycle", "wet" }, Items().Select(b => b.GarbageType).OrderBy(t => t));
+        Vector3 wet = Scene.m_Garbagelist[Items().ToList().FindIndex(b => b.GarbageType == "wet")].transform.position;
+        Do("tap " + wet.x + " " + wet.y);
+        Assert.Equal("1", Scene.m_Right.text);
+        Assert.Equal("Right", Scene.mAction.state);
+        EventCenter.Broadcast(EventsType.PlayRusult, Items()[0].GarbageID);
+        EventCenter.Broadcast(EventsType.PlayRusult, Items()[1].GarbageID);
+        Assert.Equal(2, Scored);
+    }
+
+    [Fact]
+    public void J14_LostTargetShowsTheItemsBelowToClickIntoTheBin()
+    {
+        Begin("AROneModel");
+        Do("scan rubbishONE", "click DryToggle", "lose rubbishONE");
+        Assert.Equal(320, Scene.m_LostTargePanel.anchoredPosition.y);
+        Assert.False(Scene.m_AllGarbage.activeSelf);
+        Do("click " + Scene.m_GarbageUIlist[0].name);
+        Assert.Equal(1, Scored);
+        Assert.Equal(320, Scene.m_LostTargePanel.anchoredPosition.y);
+        Do("click SwitchTrashBtn");
+        Assert.True(Open("SetTrashPanel"));
+    }
+
+    [Fact]
+    public void J14_ThirtyScoredPicksShowTheResultAndClosingResets()
+    {
+        Begin("AROneModel");
+        Do("scan rubbishONE", "click HarmfulToggle");
+        while (Scored < 30)
+        {
+            Assert.False(Open("ResultPanel"));
+            EventCenter.Broadcast(EventsType.PlayRusult, Items()[0].GarbageID);
+            Do("wait 3");
+        }
+        Assert.True(Open("ResultPanel"));
+        Do("click ResultCloseBtn");
+        Assert.Equal(0, Scored);
+    }
+}
