@@ -46,9 +46,11 @@ static class Build
         return go.Add<Button>();
     }
 
-    public static Toggle Tog(string name, GameObject parent, ToggleGroup group = null, bool isOn = false)
+    /// <summary>A toggle; its label, if any, is a Text child of the same name.</summary>
+    public static Toggle Tog(string name, GameObject parent, string label = null, ToggleGroup group = null, bool isOn = false)
     {
         Toggle t = Ui(name, parent).Add<Toggle>();
+        if (label != null) Txt(name, t.gameObject, label);
         t.isOn = isOn;
         t.group = group;
         return t;

@@ -23,8 +23,8 @@ static partial class Scenes
         m.m_ExplainBtn = Btn("ExplainBtn", strip, "关于");
         m.m_ExitBtn = Btn("ExitBtn", strip, "退出");
         m.m_TimeSetting = Btn("TimeSettingBtn", strip, "时间");
-        m.m_BGMusicCtrl = Tog("BGMusicToggle", strip, null, true);
-        m.m_LanguageSelect = Tog("LanguageToggle", strip, null, true);
+        m.m_BGMusicCtrl = Tog("BGMusicToggle", strip, "音乐", null, true);
+        m.m_LanguageSelect = Tog("LanguageToggle", strip, "中文", null, true);
         Go("Earth").Add<SelfRote>().roteY = true;
 
         m.m_ExplainPanel = Hide(Ui("ExplainPanel", canvas));
@@ -40,18 +40,18 @@ static partial class Scenes
         m.m_VersionSettingPanel = vp.transform;
         VersionSettingPanel v = vp.Add<VersionSettingPanel>();
         ToggleGroup vg = vp.Add<ToggleGroup>();
-        v.m_TheNative_t = Tog("TheNationalToggle", vp, vg);
-        v.m_Shanghai_t = Tog("ShanghaiToggle", vp, vg);
+        v.m_TheNative_t = Tog("TheNationalToggle", vp, "全国版", vg);
+        v.m_Shanghai_t = Tog("ShanghaiToggle", vp, "上海版", vg);
         v.m_ok = Btn("VersionOkBtn", vp, "确定");
         v.Tip = Txt("SwitchVersionBtn", m.m_SwitchVersionBtn.gameObject);
 
         GameObject tp = Hide(Ui("TimeSettingPanel", canvas));
         TimeSettingPanel t = tp.Add<TimeSettingPanel>();
         ToggleGroup tg = tp.Add<ToggleGroup>();
-        t.m_UnLimit = Tog("UnLimitToggle", tp, tg);
-        t.m_Time15 = Tog("Time15Toggle", tp, tg);
-        t.m_Time30 = Tog("Time30Toggle", tp, tg);
-        t.m_Time45 = Tog("Time45Toggle", tp, tg);
+        t.m_UnLimit = Tog("UnLimitToggle", tp, "不限时", tg);
+        t.m_Time15 = Tog("Time15Toggle", tp, "15分钟", tg);
+        t.m_Time30 = Tog("Time30Toggle", tp, "30分钟", tg);
+        t.m_Time45 = Tog("Time45Toggle", tp, "45分钟", tg);
         t.m_SureBtn = Btn("TimeSureBtn", tp, "确定");
         t.m_CloseBtn = Btn("TimeCloseBtn", tp, "关闭");
 

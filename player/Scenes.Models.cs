@@ -45,10 +45,10 @@ static partial class Scenes
 
         GameObject panel = Hide(Ui("SetTrashPanel", canvas));
         s.m_SetTrashPanel = Rect(panel);
-        s.m_Recycle_t = Tog("RecycleToggle", panel);
-        s.m_Harmful_t = Tog("HarmfulToggle", panel);
-        s.m_Wet_t = Tog("WetToggle", panel);
-        s.m_Dry_t = Tog("DryToggle", panel);
+        s.m_Recycle_t = Tog("RecycleToggle", panel, "可回收物");
+        s.m_Harmful_t = Tog("HarmfulToggle", panel, "有害垃圾");
+        s.m_Wet_t = Tog("WetToggle", panel, "湿垃圾");
+        s.m_Dry_t = Tog("DryToggle", panel, "干垃圾");
         s.m_SwitehcTranshBtn = Btn("SwitchTrashBtn", canvas, "换垃圾桶");
 
         GameObject lost = Ui("LostTargetPanel", canvas);
