@@ -40,6 +40,7 @@ public class CardTests : Play
         Assert.Equal("Audio/right", Get<AudioSource>("Sound").clip.name);
         Do("scan W01");
         Assert.Equal("1", wrong.text);
+        Assert.Equal("Audio/wrong", Get<AudioSource>("Sound").clip.name);
         Assert.Equal("Close", Get<Animator>("dryBin").state);
         Do("tap -100 -600", "scan W02");
         Assert.Equal("2", right.text);
