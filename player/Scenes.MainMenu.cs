@@ -35,6 +35,7 @@ static partial class Scenes
         GameObject flow = Ui("ScrollFlow", m.m_ExplainPanel);
         for (int i = 0; i < 4; i++) Ui("Page" + i, flow);
         m.m_ExplainPanel.Add<testrefsh>()._ScrollFlow = flow.Add<UI_Control_ScrollFlow>();
+        Btn("ExplainCloseBtn", m.m_ExplainPanel, "关闭").onClick.AddListener(() => m.m_ExplainPanel.SetActive(false));
 
         GameObject vp = Hide(Ui("VersionSettingPanel", canvas));
         m.m_VersionSettingPanel = vp.transform;

@@ -258,6 +258,7 @@ public class ARFourModelScene : MonoBehaviour {
             {
                 int level = PlayerPrefs.GetInt("currentLV");
                 PlayerPrefs.SetInt("LV" + level, 3);
+                EventCenter.Broadcast<int>(EventsType.InitLvStar, level);
                 EventCenter.Broadcast<bool>(EventsType.WishWellPanel, true);
             }
             else

@@ -154,6 +154,7 @@ public class LevelItem : MonoBehaviour
     }
     void GotoWishAction()
     {
+        PlayerPrefs.SetInt("currentLV", lv);
         EventCenter.Broadcast<bool>(EventsType.WishWellPanel, true);
     }
     void ActionClose()

@@ -39,8 +39,7 @@ public class MainMenu : MonoBehaviour
     {
         isStrech = false;
         Screen.orientation = ScreenOrientation.Portrait;
-        // The logo and the four entry buttons start at zero scale, so they stay invisible until
-        // they are scaled up.
+        // The logo and the four entry buttons start at zero scale; Start pops them in.
         m_Logo.transform.localScale = Vector3.zero;
         m_ARCard_LeanBtn.transform.localScale = Vector3.zero;
         m_ARCard_QuesBtn.transform.localScale = Vector3.zero;
@@ -74,6 +73,12 @@ public class MainMenu : MonoBehaviour
         EventTriggerListener.Get(m_ARCard_QuesBtn).onClick = __ARCard_QuesBtn;
         EventTriggerListener.Get(m_AROneModelBtn).onClick = __ARModelOneBtn;
         EventTriggerListener.Get(m_ARFourModelBtn).onClick = __ARModelFourBtn;
+        //LOGO和入口按钮依次弹出
+        m_Logo.DOScale(Vector3.one, 0.3f).SetEase(Ease.OutElastic);
+        m_ARCard_LeanBtn.transform.DOScale(Vector3.one, 0.3f).SetEase(Ease.OutElastic).SetDelay(0.3f);
+        m_ARCard_QuesBtn.transform.DOScale(Vector3.one, 0.3f).SetEase(Ease.OutElastic).SetDelay(0.45f);
+        m_AROneModelBtn.transform.DOScale(Vector3.one, 0.3f).SetEase(Ease.OutElastic).SetDelay(0.6f);
+        m_ARFourModelBtn.transform.DOScale(Vector3.one, 0.3f).SetEase(Ease.OutElastic).SetDelay(0.75f);
 
         //初始化设置
         if (PlayerPrefs.GetString("bgMusicSetting") == "stop")

@@ -49,7 +49,7 @@ public class FourModelTests : Play
     }
 
     [Fact]
-    public void J16_PerfectRoundSavesThreeStarsAndOpensTheWishPanel()
+    public void J16_PerfectRoundSavesThreeStarsOpensTheWishPanelAndUnlocksTheNextLevel()
     {
         Begin("ARFourModel");
         LabelBins();
@@ -63,6 +63,9 @@ public class FourModelTests : Play
         Assert.Equal(3, PlayerPrefs.GetInt("LV1"));
         Assert.True(Open("WishWellPanel"));
         Assert.False(Open("ResultPanel"));
+        Do("click WishCloseBtn");
+        Assert.True(Level(1).Find("stars/star3/star").gameObject.activeSelf);
+        Assert.False(Level(2).Find("Lock").gameObject.activeSelf);
     }
 
     [Fact]
@@ -88,19 +91,25 @@ public class FourModelTests : Play
     [Fact]
     public void J17_WishesAreSavedForTheLevelAndShownByItsButton()
     {
-        Begin("ARFourModel", () => PlayerPrefs.SetInt("LV1", 3));
+        Begin("ARFourModel", () => { PlayerPrefs.SetInt("LV1", 3); PlayerPrefs.SetInt("LV2", 3); PlayerPrefs.SetInt("LastPlayLV", 2); PlayerPrefs.SetInt("currentLV", 1); });
         Do("click 1/WishContain/ShowNotWishBtn");
         Assert.Contains("TipMsg: 还没有选择愿望！赶快去选择吧！", Show());
         Do("click TipOkBtn");
         Assert.True(Open("WishWellPanel"));
+        Do("click WishOkBtn");
+        string first = WishWellListMgr.instance.idDataDic[0].WishWell;
+        Assert.Equal(first, PlayerPrefs.GetString("WishChild1"));
+        Assert.Equal(WishWellListMgr.instance.idDataDic.Values.First(b => b.WishType == "2").WishWell, PlayerPrefs.GetString("WishParent1"));
+        Do("click 2/WishContain/ShowNotWishBtn", "click TipOkBtn");
         Do("pick ChildWishDropdown 3", "pick ParentWishDropdown 26", "type CustomText 一起去看海", "click SureCustomBtn", "click WishOkBtn");
         string child = WishWellListMgr.instance.idDataDic[3].WishWell;
-        Assert.Equal(child, PlayerPrefs.GetString("WishChild1"));
-        Assert.Equal("一起去看海", PlayerPrefs.GetString("WishParent1"));
-        Assert.False(Level(2).Find("Lock").gameObject.activeSelf);
-        Do("click 1/WishContain/ShowWishBtn");
+        Assert.Equal(child, PlayerPrefs.GetString("WishChild2"));
+        Assert.Equal("一起去看海", PlayerPrefs.GetString("WishParent2"));
+        Assert.Equal(first, PlayerPrefs.GetString("WishChild1"));
+        Assert.True(Level(2).Find("WishContain/ShowWishBtn").gameObject.activeSelf);
+        Do("click 2/WishContain/ShowWishBtn");
         Assert.Contains("ChildWish: " + child + "\nParentWish: 一起去看海", Show());
-        Do("click ShowWishOkBtn", "click 2/WishContain/ShowNotWishBtn");
+        Do("click ShowWishOkBtn", "click 3/WishContain/ShowNotWishBtn");
         Assert.Contains("TipMsg: 还没有获得3颗星哦！", Show());
     }
 }

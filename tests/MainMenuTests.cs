@@ -11,6 +11,10 @@ public class MainMenuTests : Play
     public void J4_EachARButtonLoadsItsSceneWithAClick()
     {
         Begin("MainMenu");
+        Do("wait 1");
+        foreach (string name in new[] { "Logo", "ARCard_LeanBtn", "ARCard_QuesBtn", "AROneModelBtn", "ARFourModelBtn" })
+            Assert.Equal(1, Obj(name).transform.localScale.x);
+        Assert.Contains("ARFourModelBtn: 四桶闯关", Show());
         foreach (string scene in new[] { "ARCard_Lean", "ARCard_Ques", "AROneModel", "ARFourModel" })
         {
             Game.Load("MainMenu");
@@ -52,12 +56,15 @@ public class MainMenuTests : Play
         Begin("MainMenu");
         Assert.Equal("TheNational", PlayerPrefs.GetString("VersionPanel"));
         Assert.Contains("SwitchVersionBtn: 全国版", Show());
+        Do("click ExplainBtn");
+        Assert.Contains("VersionText: 全国版：", Show());
+        Do("click ExplainCloseBtn");
+        Assert.False(Obj("ExplainPanel").activeSelf);
         Do("click SwitchVersionBtn");
         Assert.True(Open("VersionSettingPanel"));
-        Do("click ShanghaiToggle", "click VersionOkBtn");
+        Do("click ShanghaiToggle", "click VersionOkBtn", "click ExplainBtn");
         Assert.Equal("Shanghai", PlayerPrefs.GetString("VersionPanel"));
         Assert.False(Open("VersionSettingPanel"));
-        Do("click ExplainBtn");
         Assert.Contains("SwitchVersionBtn: 上海版", Show());
         Assert.Contains("VersionText: 上海版：", Show());
     }

@@ -122,6 +122,8 @@ namespace UnityEngine.UI
         public DropdownEvent onValueChanged = new DropdownEvent();
         int m_Value;
 
+        void Start() { if (options.Count > 0) captionText.text = options[m_Value].text; }
+
         public int value
         {
             get { return m_Value; }
