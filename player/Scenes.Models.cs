@@ -69,6 +69,7 @@ static partial class Scenes
             s.m_GarbageUIlist.Add(u);
         }
         AddResultPanel(canvas).m_AROneModelScene = s;
+        GameObject.Find("ARCamera").GetComponent<ChangeARDataSet>().OneRubbish();
     }
 
     static void BuildARFourModel()
@@ -153,6 +154,7 @@ static partial class Scenes
         BuildWishWell(canvas);
         AddResultPanel(canvas);
         AddTipPanel(canvas);
+        GameObject.Find("ARCamera").GetComponent<ChangeARDataSet>().FourRubbish();
     }
 
     static void BuildLevelPanel(GameObject canvas)

@@ -83,6 +83,8 @@ public class QuestionScene : MonoBehaviour
         var data = m_QuestionList[QuestionIndex];
         m_Time.text = 10.ToString();
         m_DowmTime.fillAmount = 1;
+        StopAllCoroutines();
+        StartCoroutine(PlayDownTime());
         m_QuestionDesc.text = data.QuestionDesc;
         m_AnswerA.text = data.Answer_A;
         m_AnswerB.text = data.Answer_B;
@@ -137,6 +139,11 @@ public class QuestionScene : MonoBehaviour
 
     IEnumerator PlayDownTime()
     {
-        yield return new WaitForSeconds(1f);
+        for (int i = 9; i >= 0; i--)
+        {
+            yield return new WaitForSeconds(1f);
+            m_Time.text = i.ToString();
+            m_DowmTime.fillAmount = i / 10f;
+        }
     }
 }

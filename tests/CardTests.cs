@@ -58,27 +58,31 @@ public class CardTests : Play
     [Fact]
     public void J18_TrackingBroadcastsAndDataSetsSwap()
     {
-        Begin("AROneModel");
+        Begin("MainMenu");
+        Do("click AROneModelBtn");
+        ObjectTracker tracker = TrackerManager.Instance.GetTracker<ObjectTracker>();
+        Assert.Equal(new[] { "rubbishONE.xml" }, tracker.GetActiveDataSets().Select(d => Path.GetFileName(d.Path)).Distinct());
         Assert.Equal(CameraDevice.FocusMode.FOCUS_MODE_CONTINUOUSAUTO, CameraDevice.Instance.focusMode);
         CameraDevice.Instance.SetFocusMode(CameraDevice.FocusMode.FOCUS_MODE_NORMAL);
         Do("tap 0 0");
         Assert.Equal(CameraDevice.FocusMode.FOCUS_MODE_CONTINUOUSAUTO, CameraDevice.Instance.focusMode);
 
-        ChangeARDataSet change = Get<ChangeARDataSet>("ARCamera");
-        change.OneRubbish();
-        change.FourRubbish();
-        Do("wait 0.1");
-        ObjectTracker tracker = TrackerManager.Instance.GetTracker<ObjectTracker>();
+        Do("click BackBtn", "wait 1", "click ARFourModelBtn");
+        Assert.Equal("ARFourModel", Host.sceneName);
         Assert.Equal("rubbishFour.xml", Path.GetFileName(tracker.GetActiveDataSets().Single().Path));
-        Assert.Null(Obj("1:DynamicImageTarget-rubbishONE").GetComponent<TrackableBehaviour>());
         GameObject four = Obj("1:DynamicImageTarget-rubbishFour");
         Assert.NotNull(four.GetComponent<TurnOffBehaviour>());
 
         List<string> heard = new List<string>();
         Action<string> listener = heard.Add;
         EventCenter.AddListener(EventsType.RecognizedTarget, listener);
-        Do("scan rubbishFour", "lose rubbishFour");
+        Do("scan rubbishFour", "scan " + four.name, "lose " + four.name);
         EventCenter.RemoveListener(EventsType.RecognizedTarget, listener);
-        Assert.Equal(new[] { four.name, "disPlay" }, heard);
+        Assert.Equal(new[] { "ModelTarget", four.name, "disPlay" }, heard);
+
+        Get<ChangeARDataSet>("ARCamera").OneRubbish();
+        Do("wait 0.1");
+        Assert.Equal("rubbishONE.xml", Path.GetFileName(tracker.GetActiveDataSets().Single().Path));
+        Assert.Null(four.GetComponent<TrackableBehaviour>());
     }
 }

@@ -12,7 +12,13 @@ public class QuestionTests : Play
     public void J19_TenDifferentQuestionsOneAfterAnotherAreCheckedRightOrWrong()
     {
         Begin("Question");
-        Do("click StartBtn");
+        Do("click StartBtn", "wait 2.5");
+        Assert.Equal("8", Get<Text>("Time").text);
+        Assert.Equal(0.8f, Get<Image>("DownTime").fillAmount);
+        Do("click StartBtn", "wait 0.5");
+        Assert.Equal("10", Get<Text>("Time").text);
+        Do("wait 0.6");
+        Assert.Equal("9", Get<Text>("Time").text);
         List<string> shown = new List<string>();
         TextWriter stderr = Console.Error;
         StringWriter log = new StringWriter();
@@ -24,8 +30,11 @@ public class QuestionTests : Play
             shown.Add(desc);
             string wrong = "ABCD".Replace(bean.RightAnswer, "").Substring(0, 1);
             Do("click " + (i == 0 ? wrong : bean.RightAnswer));
+            Assert.Equal("10", Get<Text>("Time").text);
         }
         Console.SetError(stderr);
+        Do("wait 11");
+        Assert.Equal("0", Get<Text>("Time").text);
         Assert.Equal(10, shown.Distinct().Count());
         Assert.Equal(1, log.ToString().Split("答错了").Length - 1);
         Assert.Equal(9, log.ToString().Split("答对了").Length - 1);

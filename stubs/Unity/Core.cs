@@ -89,6 +89,7 @@ namespace UnityEngine
     {
         internal bool awoken, started;
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
+        public void StopAllCoroutines() { Host.coroutines.RemoveAll(c => c.owner == this); }
         public static void print(object message) { Debug.Log(message); }
     }
 
