@@ -471,7 +471,7 @@ public class AROneModelScene : MonoBehaviour
             m_LostTargePanel.DOAnchorPosY(-400, 0.2f);
             TargetRubbish.SetParent(Rubbish_FoundParent);
 
-            TargetRubbish.localScale = Vector3.one;
+            TargetRubbish.localScale = Vector3.zero;
             TargetRubbish.localPosition = Vector3.zero;
             TargetRubbish.localEulerAngles = Vector3.zero;
             TargetRubbish.transform.DOScale(Vector3.one, 0.2f).SetEase(Ease.OutElastic).OnComplete(() =>

@@ -20,6 +20,7 @@ public class ActiveQCodeView : MonoBehaviour
     public GameObject m_CloseBtn;
     public GameObject m_SureBtn;
     public InputField m_InputQRcodeNo; //输入框 输入卡号
+    Coroutine m_DisableTip;
 
 
     void Start()
@@ -132,13 +133,18 @@ public class ActiveQCodeView : MonoBehaviour
 
 
         }
+        w.Dispose();
     }
 
     void ShowTip(string str)
     {
         tipText.text = str;
         tipText.transform.DOScale(Vector3.one, 0.5f);
-        StartCoroutine(DisableTip());
+        if (m_DisableTip != null)
+        {
+            StopCoroutine(m_DisableTip);
+        }
+        m_DisableTip = StartCoroutine(DisableTip());
     }
 
     IEnumerator DisableTip()

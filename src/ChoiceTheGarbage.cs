@@ -33,7 +33,7 @@ public class ChoiceTheGarbage : MonoBehaviour
         }
         // A mouse click and a one-finger touch can both occur in the same frame. Colliders are
         // disabled on the first hit, so only one pick registers.
-        if (Input.touchCount == 1)
+        if (Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Began)
         {
             if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.GetTouch(0).position), out hit))
             {

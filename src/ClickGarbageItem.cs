@@ -38,13 +38,14 @@ public class ClickGarbageItem : MonoBehaviour
     {
 
         // The wall is switched on during the flight. AROneModelScene switches it off again when a
-        // lost-target round is refilled.
+        // lost-target round is refilled. The button takes no click until the item has shrunk away.
         m_wall.SetActive(true);
+        m_button.interactable = false;
         transform.DOMove(m_Enter.position, 0.5f).OnComplete(() =>
         {
             
             //开启动画播放结束,缩小物体
-            transform.DOScale(Vector3.zero, 0.2f);
+            transform.DOScale(Vector3.zero, 0.2f).OnComplete(() => m_button.interactable = true);
             //播放结果
             EventCenter.Broadcast(EventsType.PlayRusult, gameObject.name);
         });

@@ -6,7 +6,7 @@ public class Utility
 
     public static bool CheckIsUrlFormat(string strValue)
     {
-        return CheckIsFormat(@"(http://)?([\w-]+\.)+[\w-]+(/[\w- ./?%&=]*)?", strValue);
+        return CheckIsFormat(@"^(http://)?([\w-]+\.)+[\w-]+(/[\w- ./?%&=]*)?$", strValue);
     }
 
     public static bool CheckIsFormat(string strRegex, string strValue)

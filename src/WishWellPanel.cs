@@ -149,6 +149,16 @@ public class WishWellPanel : MonoBehaviour
     private void __CancelstomBtn()
     {
         EventCenter.Broadcast(EventsType.PlayAudio, "click");
+        // Cancelling puts the dropdown that opened the panel back to option 0, so its listener
+        // clears the custom flag and shows the dropdown caption again.
+        if (settype == "child")
+        {
+            m_ChildrenWishDropdown.value = 0;
+        }
+        else
+        {
+            m_ParentWishDropdown.value = 0;
+        }
         m_CustomPanel.DOScale(Vector2.zero, 0.2f);
     }
 

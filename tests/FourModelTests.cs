@@ -96,7 +96,7 @@ public class FourModelTests : Play
         Assert.Contains("TipMsg: 还没有选择愿望！赶快去选择吧！", Show());
         Do("click TipOkBtn");
         Assert.True(Open("WishWellPanel"));
-        Do("click WishOkBtn");
+        Do("pick ChildWishDropdown 26", "click CancelCustomBtn", "pick ParentWishDropdown 26", "click CancelCustomBtn", "click WishOkBtn");
         string first = WishWellListMgr.instance.idDataDic[0].WishWell;
         Assert.Equal(first, PlayerPrefs.GetString("WishChild1"));
         Assert.Equal(WishWellListMgr.instance.idDataDic.Values.First(b => b.WishType == "2").WishWell, PlayerPrefs.GetString("WishParent1"));

@@ -1,5 +1,7 @@
+using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class OneModelTests : Play
@@ -23,6 +25,10 @@ public class OneModelTests : Play
         Assert.Equal(Scene.m_Trash_tex[4], Scene.m_Trash_ma.mainTexture);
         Assert.Equal(new[] { "dry", "harmful", "recycle", "wet" }, Items().Select(b => b.GarbageType).OrderBy(t => t));
         Vector3 wet = Scene.m_Garbagelist[Items().ToList().FindIndex(b => b.GarbageType == "wet")].transform.position;
+        Input.touches = new[] { new Touch { position = wet, phase = TouchPhase.Moved } };
+        Host.Step();
+        Input.Clear();
+        Assert.Equal(0, Scored);
         Do("tap " + wet.x + " " + wet.y);
         Assert.Equal("1", Scene.m_Right.text);
         Assert.Equal("Right", Scene.mAction.state);
@@ -38,7 +44,19 @@ public class OneModelTests : Play
         Do("scan rubbishONE", "click DryToggle", "lose rubbishONE");
         Assert.Equal(320, Scene.m_LostTargePanel.anchoredPosition.y);
         Assert.False(Scene.m_AllGarbage.activeSelf);
-        Do("click " + Scene.m_GarbageUIlist[0].name);
+        int results = 0;
+        Action<string> count = name => results++;
+        Button item = Scene.m_GarbageUIlist[0].GetComponent<Button>();
+        EventCenter.AddListener(EventsType.PlayRusult, count);
+        try
+        {
+            item.OnPointerClick(null);
+            Host.Step();
+            item.OnPointerClick(null);
+            Do("wait 1");
+        }
+        finally { EventCenter.RemoveListener(EventsType.PlayRusult, count); }
+        Assert.Equal(1, results);
         Assert.Equal(1, Scored);
         Assert.Equal(320, Scene.m_LostTargePanel.anchoredPosition.y);
         Do("click SwitchTrashBtn");

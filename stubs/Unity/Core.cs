@@ -90,6 +90,7 @@ namespace UnityEngine
         internal bool awoken, started;
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
         public void StopAllCoroutines() { Host.coroutines.RemoveAll(c => c.owner == this); }
+        public void StopCoroutine(Coroutine routine) { Host.coroutines.Remove(routine); }
         public static void print(object message) { Debug.Log(message); }
     }
 

@@ -206,7 +206,7 @@ namespace UnityEngine
     }
 
     /// <summary>A real HTTP POST of the form, done at once; a coroutine yielding it resumes next frame.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         static HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         public string text = "", error;
@@ -221,6 +221,8 @@ namespace UnityEngine
             }
             catch (Exception e) { error = e.GetBaseException().Message; }
         }
+
+        public void Dispose() { }
     }
 
     public class WaitForSeconds

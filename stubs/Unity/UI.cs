@@ -86,7 +86,8 @@ namespace UnityEngine.UI
     {
         public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
-        public void OnPointerClick(PointerEventData eventData) { onClick.Invoke(); }
+        public bool interactable = true;
+        public void OnPointerClick(PointerEventData eventData) { if (interactable) onClick.Invoke(); }
     }
 
     public class Toggle : MonoBehaviour, IPointerClickHandler
