@@ -10,7 +10,7 @@ using Xunit;
 public class CardTests : Play
 {
     [Fact]
-    public void J12_ScannedCardShowsItsItemAndSpeaks()
+    public void ScannedCardShowsItsItemAndSpeaks()
     {
         Begin("ARCard_Lean");
         Do("scan D01");
@@ -30,7 +30,7 @@ public class CardTests : Play
     }
 
     [Fact]
-    public void J13_CardQuizScoresAgainstTheChosenBinAndResetsAfterThirty()
+    public void CardQuizScoresAgainstTheChosenBinAndResetsAfterThirty()
     {
         Begin("ARCard_Ques");
         Text right = Get<Text>("RightScore"), wrong = Get<Text>("WrongScore");
@@ -56,7 +56,7 @@ public class CardTests : Play
     }
 
     [Fact]
-    public void J18_TrackingBroadcastsAndDataSetsSwap()
+    public void TrackingBroadcastsAndDataSetsSwap()
     {
         Begin("MainMenu");
         Do("click AROneModelBtn");

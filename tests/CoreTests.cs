@@ -59,7 +59,7 @@ public class CoreTests : Play
     }
 
     [Fact]
-    public void J22_UrlFormatCheck()
+    public void UrlFormatCheck()
     {
         Assert.True(Utility.CheckIsUrlFormat("http://www.example.com/a?b=1"));
         Assert.False(Utility.CheckIsUrlFormat("no url here"));

@@ -29,7 +29,7 @@ public class FourModelTests : Play
     }
 
     [Fact]
-    public void J15_LocksFollowTheLastLevelPlayedAndAnOpenLevelStartsARound()
+    public void LocksFollowTheLastLevelPlayedAndAnOpenLevelStartsARound()
     {
         Begin("ARFourModel", () => PlayerPrefs.SetInt("LastPlayLV", 2));
         Assert.True(Obj("HelpTipPanel").activeSelf);
@@ -49,7 +49,7 @@ public class FourModelTests : Play
     }
 
     [Fact]
-    public void J16_PerfectRoundSavesThreeStarsOpensTheWishPanelAndUnlocksTheNextLevel()
+    public void PerfectRoundSavesThreeStarsOpensTheWishPanelAndUnlocksTheNextLevel()
     {
         Begin("ARFourModel");
         LabelBins();
@@ -69,7 +69,7 @@ public class FourModelTests : Play
     }
 
     [Fact]
-    public void J16_WrongDropShowsTheRightBinAndTheRoundEndsInTheResult()
+    public void WrongDropShowsTheRightBinAndTheRoundEndsInTheResult()
     {
         Begin("ARFourModel");
         LabelBins();
@@ -89,7 +89,7 @@ public class FourModelTests : Play
     }
 
     [Fact]
-    public void J17_WishesAreSavedForTheLevelAndShownByItsButton()
+    public void WishesAreSavedForTheLevelAndShownByItsButton()
     {
         Begin("ARFourModel", () => { PlayerPrefs.SetInt("LV1", 3); PlayerPrefs.SetInt("LV2", 3); PlayerPrefs.SetInt("LastPlayLV", 2); PlayerPrefs.SetInt("currentLV", 1); });
         Do("click 1/WishContain/ShowNotWishBtn");

@@ -8,7 +8,7 @@ public class MainMenuTests : Play
     float StripY { get { return ((RectTransform)Obj("MaskUI").transform).anchoredPosition.y; } }
 
     [Fact]
-    public void J4_EachARButtonLoadsItsSceneWithAClick()
+    public void EachARButtonLoadsItsSceneWithAClick()
     {
         Begin("MainMenu");
         Do("wait 1");
@@ -26,7 +26,7 @@ public class MainMenuTests : Play
     }
 
     [Fact]
-    public void J5_SettingsStripSlidesOutAndBackAndExitFoldsIt()
+    public void SettingsStripSlidesOutAndBackAndExitFoldsIt()
     {
         Begin("MainMenu");
         Assert.Equal(600, StripY);
@@ -41,7 +41,7 @@ public class MainMenuTests : Play
     }
 
     [Fact]
-    public void J6_J20_AboutPanelOpensWithItsScrollListLaidOut()
+    public void AboutPanelOpensWithItsScrollListLaidOut()
     {
         Begin("MainMenu");
         Do("click ExplainBtn");
@@ -51,7 +51,7 @@ public class MainMenuTests : Play
     }
 
     [Fact]
-    public void J7_EditionChoiceIsSavedAndTextsFollowIt()
+    public void EditionChoiceIsSavedAndTextsFollowIt()
     {
         Begin("MainMenu");
         Assert.Equal("TheNational", PlayerPrefs.GetString("VersionPanel"));
@@ -77,7 +77,7 @@ public class MainMenuTests : Play
     }
 
     [Fact]
-    public void J8_TimeLimitOpensAQuestionThatOnlyTheRightAnswerCloses()
+    public void TimeLimitOpensAQuestionThatOnlyTheRightAnswerCloses()
     {
         Begin("MainMenu");
         Assert.True(Get<Toggle>("UnLimitToggle").isOn);
@@ -96,7 +96,7 @@ public class MainMenuTests : Play
     }
 
     [Fact]
-    public void J9_MusicToggleIsSavedAndStopsTheMusic()
+    public void MusicToggleIsSavedAndStopsTheMusic()
     {
         Begin("MainMenu");
         AudioSource music = Get<AudioSource>("BGMusic");
@@ -110,7 +110,7 @@ public class MainMenuTests : Play
     }
 
     [Fact]
-    public void J9_SavedMusicOffKeepsItOffAtStart()
+    public void SavedMusicOffKeepsItOffAtStart()
     {
         Begin("MainMenu", () => PlayerPrefs.SetString("bgMusicSetting", "stop"));
         Assert.False(Get<AudioSource>("BGMusic").isPlaying);
@@ -118,7 +118,7 @@ public class MainMenuTests : Play
     }
 
     [Fact]
-    public void J10_LanguageChoiceIsSaved()
+    public void LanguageChoiceIsSaved()
     {
         Begin("MainMenu");
         Do("click LanguageToggle");
@@ -128,7 +128,7 @@ public class MainMenuTests : Play
     }
 
     [Fact]
-    public void J11_ExitAsksThenQuitsOnlyWhenConfirmed()
+    public void ExitAsksThenQuitsOnlyWhenConfirmed()
     {
         Begin("MainMenu");
         Do("click ExitBtn");
@@ -141,7 +141,7 @@ public class MainMenuTests : Play
     }
 
     [Fact]
-    public void J21_DecorTurnsOnlyWhileIsRun()
+    public void DecorTurnsOnlyWhileIsRun()
     {
         Begin("MainMenu");
         Transform earth = Obj("Earth").transform;

@@ -15,7 +15,7 @@ public class OneModelTests : Play
     }
 
     [Fact]
-    public void J14_ChosenBinGetsFourItemsAndTheFirstPickScores()
+    public void ChosenBinGetsFourItemsAndTheFirstPickScores()
     {
         Begin("MainMenu");
         Do("click AROneModelBtn", "scan rubbishONE");
@@ -38,7 +38,7 @@ public class OneModelTests : Play
     }
 
     [Fact]
-    public void J14_LostTargetShowsTheItemsBelowToClickIntoTheBin()
+    public void LostTargetShowsTheItemsBelowToClickIntoTheBin()
     {
         Begin("AROneModel");
         Do("scan rubbishONE", "click DryToggle", "lose rubbishONE");
@@ -64,7 +64,7 @@ public class OneModelTests : Play
     }
 
     [Fact]
-    public void J14_ThirtyScoredPicksShowTheResultAndClosingResets()
+    public void ThirtyScoredPicksShowTheResultAndClosingResets()
     {
         Begin("AROneModel");
         Do("scan rubbishONE", "click HarmfulToggle");

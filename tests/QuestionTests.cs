@@ -9,7 +9,7 @@ using Xunit;
 public class QuestionTests : Play
 {
     [Fact]
-    public void J19_TenDifferentQuestionsOneAfterAnotherAreCheckedRightOrWrong()
+    public void TenDifferentQuestionsOneAfterAnotherAreCheckedRightOrWrong()
     {
         Begin("Question");
         Do("click StartBtn", "wait 2.5");

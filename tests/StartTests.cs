@@ -5,7 +5,7 @@ using Xunit;
 public class StartTests : Play
 {
     [Fact]
-    public void J1_SplashWaitsFiveSecondsThenAsksForActivation()
+    public void SplashWaitsFiveSecondsThenAsksForActivation()
     {
         StandIn();
         Game.Load("Start");
@@ -18,7 +18,7 @@ public class StartTests : Play
     }
 
     [Fact]
-    public void J1_SplashGoesToWwwErrorWhenNoServerAnswers()
+    public void SplashGoesToWwwErrorWhenNoServerAnswers()
     {
         Game.Load("Start");
         Game.Do("wait 5.1");
@@ -26,7 +26,7 @@ public class StartTests : Play
     }
 
     [Fact]
-    public void J2_CodesAreRefusedAndNoActivationIsSaved()
+    public void CodesAreRefusedAndNoActivationIsSaved()
     {
         StandIn();
         Game.Load("Start");
@@ -49,7 +49,7 @@ public class StartTests : Play
     }
 
     [Fact]
-    public void J3_TipPanelRunsItsOwnActionAndHides()
+    public void TipPanelRunsItsOwnActionAndHides()
     {
         Begin("QRAcitveScene");
         string ran = "";
