@@ -37,8 +37,8 @@ public class ARFourModelScene : MonoBehaviour {
     int answerCount;
     int RightCount;
     int WrongCount;
-    private Dictionary<int, Vector3> mGarbageOrginList = new Dictionary<int, Vector3>();
-    private Dictionary<int, Vector3> mGarbageOrginUIList = new Dictionary<int, Vector3>();
+    private Dictionary<int, Vector3> mGarbageOriginList = new Dictionary<int, Vector3>();
+    private Dictionary<int, Vector3> mGarbageOriginUIList = new Dictionary<int, Vector3>();
 
     public List<GameObject> m_Garbagelist;
     public List<GameObject> m_GarbageUIlist;
@@ -77,11 +77,11 @@ public class ARFourModelScene : MonoBehaviour {
         // are stored so every round can reset them.
         for (int i = 0; i < 10; i++)
         {
-            mGarbageOrginList.Add(i, m_Garbagelist[i].transform.localPosition);
+            mGarbageOriginList.Add(i, m_Garbagelist[i].transform.localPosition);
         }
         for (int i = 0; i < 10; i++)
         {
-            mGarbageOrginUIList.Add(i, m_GarbageUIlist[i].transform.localPosition);
+            mGarbageOriginUIList.Add(i, m_GarbageUIlist[i].transform.localPosition);
         }
         m_Trash1.transform.localScale = Vector3.zero;
         m_Trash2.transform.localScale = Vector3.zero;
@@ -345,15 +345,15 @@ public class ARFourModelScene : MonoBehaviour {
         RightCount = 0;
         WrongCount = 0;
         List<int> id = new List<int>();
-        List<int> ranoIndex = new List<int>();
+        List<int> randomIndex = new List<int>();
         // Picks 10 distinct indices in 0..199, so GarbageBeanList needs at least 200 entries. The
         // loop ends because 200 is more than 10.
-        while (ranoIndex.Count < 10)
+        while (randomIndex.Count < 10)
         {
             int ran = UnityEngine.Random.Range(0, 200);
-            if (!ranoIndex.Contains(ran))
+            if (!randomIndex.Contains(ran))
             {
-                ranoIndex.Add(ran);
+                randomIndex.Add(ran);
             }
         }
         for (int i = 0; i < 10; i++)
@@ -361,7 +361,7 @@ public class ARFourModelScene : MonoBehaviour {
             id.Add(i);
             m_AnswerTipList[i].Find("Right_tip").gameObject.SetActive(false);
             m_AnswerTipList[i].Find("wrong_Tip").gameObject.SetActive(false);
-            int index = ranoIndex[i];
+            int index = randomIndex[i];
             InitGarbage(i, GarbageBeanList[index]);
         }
         // While the target is lost, the panel jumps to -400 and slides back up to 50.
@@ -376,10 +376,10 @@ public class ARFourModelScene : MonoBehaviour {
         // Textures are loaded by the item's English name from Resources/ARGarbage.
         Texture2D GarbageTex = Resources.Load<Texture2D>("ARGarbage/" + bean.NameEN);
         m_Garbagelist[index].GetComponent<GarbageItemInfo>().InintGarbageInfo(bean.NameCH, bean.GarbageType, GarbageTex);
-        m_Garbagelist[index].transform.localPosition = mGarbageOrginList[index];
+        m_Garbagelist[index].transform.localPosition = mGarbageOriginList[index];
 
         m_GarbageUIlist[index].GetComponent<GarbageUIItemInfo>().InintGarbageInfo(bean.NameCH, bean.GarbageType, GarbageTex);
-        m_GarbageUIlist[index].transform.localPosition = mGarbageOrginUIList[index];
+        m_GarbageUIlist[index].transform.localPosition = mGarbageOriginUIList[index];
     }
 
     void OnDestroy()

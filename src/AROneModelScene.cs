@@ -68,18 +68,18 @@ public class AROneModelScene : MonoBehaviour
 
     List<GarbageInfoListBean> DryBeanList = new List<GarbageInfoListBean>();
     List<GarbageInfoListBean> WetBeanList = new List<GarbageInfoListBean>();
-    List<GarbageInfoListBean> HumfulBeanList = new List<GarbageInfoListBean>();
+    List<GarbageInfoListBean> HarmfulBeanList = new List<GarbageInfoListBean>();
     List<GarbageInfoListBean> RecycleBeanList = new List<GarbageInfoListBean>();
 
     /// <summary>
     /// Home positions of the four 3D items, keyed by slot 0 to 3, captured in Start so each round
     /// can reset them.
     /// </summary>
-    Dictionary<int, Vector3> mList = new Dictionary<int, Vector3>();
+    Dictionary<int, Vector3> mGarbageOriginList = new Dictionary<int, Vector3>();
     /// <summary>
     /// UI上的4个垃圾
     /// </summary>
-    Dictionary<int, Vector3> mUIList = new Dictionary<int, Vector3>();
+    Dictionary<int, Vector3> mGarbageOriginUIList = new Dictionary<int, Vector3>();
     /// <summary>
     /// 生成在3D模型展示下的垃圾
     /// </summary>
@@ -132,15 +132,15 @@ public class AROneModelScene : MonoBehaviour
         m_SwitehcTranshBtn.onClick.AddListener(__SwitehcTranshBtn);
 
         // m_Garbagelist and m_GarbageUIlist must each hold at least four entries.
-        mList.Add(0, m_Garbagelist[0].transform.localPosition);
-        mList.Add(1, m_Garbagelist[1].transform.localPosition);
-        mList.Add(2, m_Garbagelist[2].transform.localPosition);
-        mList.Add(3, m_Garbagelist[3].transform.localPosition);
+        mGarbageOriginList.Add(0, m_Garbagelist[0].transform.localPosition);
+        mGarbageOriginList.Add(1, m_Garbagelist[1].transform.localPosition);
+        mGarbageOriginList.Add(2, m_Garbagelist[2].transform.localPosition);
+        mGarbageOriginList.Add(3, m_Garbagelist[3].transform.localPosition);
 
-        mUIList.Add(0, m_GarbageUIlist[0].transform.localPosition);
-        mUIList.Add(1, m_GarbageUIlist[1].transform.localPosition);
-        mUIList.Add(2, m_GarbageUIlist[2].transform.localPosition);
-        mUIList.Add(3, m_GarbageUIlist[3].transform.localPosition);
+        mGarbageOriginUIList.Add(0, m_GarbageUIlist[0].transform.localPosition);
+        mGarbageOriginUIList.Add(1, m_GarbageUIlist[1].transform.localPosition);
+        mGarbageOriginUIList.Add(2, m_GarbageUIlist[2].transform.localPosition);
+        mGarbageOriginUIList.Add(3, m_GarbageUIlist[3].transform.localPosition);
 
         foreach(GarbageInfoListBean bean in ExcelParser.DataMgrBase<GarbageInfoListMgr>.instance.idDataDic.Values)
         {
@@ -155,7 +155,7 @@ public class AROneModelScene : MonoBehaviour
             }
             else if(bean.GarbageType=="harmful")
             {
-                HumfulBeanList.Add(bean);
+                HarmfulBeanList.Add(bean);
             }
             else if(bean.GarbageType=="recycle")
             {
@@ -224,7 +224,7 @@ public class AROneModelScene : MonoBehaviour
                 indexList.RemoveAt(r_Index);
 
                 r_Index = UnityEngine.Random.Range(0, 2);
-                InitGarbage(indexList[r_Index], HumfulBeanList[r]);
+                InitGarbage(indexList[r_Index], HarmfulBeanList[r]);
                 indexList.RemoveAt(r_Index);
 
                 r_Index = UnityEngine.Random.Range(0, 1);
@@ -246,7 +246,7 @@ public class AROneModelScene : MonoBehaviour
             indexList.RemoveAt(r_Index);
 
             r_Index = UnityEngine.Random.Range(0, 2);
-            InitGarbage(indexList[r_Index], HumfulBeanList[r]);
+            InitGarbage(indexList[r_Index], HarmfulBeanList[r]);
             indexList.RemoveAt(r_Index);
 
             r_Index = UnityEngine.Random.Range(0, 1);
@@ -268,22 +268,22 @@ public class AROneModelScene : MonoBehaviour
         //初始化名字
         m_Garbagelist[index].name = bean.GarbageID;
         //初始化界面与贴图
-        Texture2D tie = Resources.Load<Texture2D>("ARGarbage/" + bean.NameEN);
+        Texture2D GarbageTex = Resources.Load<Texture2D>("ARGarbage/" + bean.NameEN);
         Transform ChinaName = m_Garbagelist[index].transform.Find("GarbageName");
         ChinaName.GetComponent<TextMesh>().text = bean.NameCH;
         ChinaName.localEulerAngles = new Vector3(-90, -180, 0);
         m_Garbagelist[index].transform.localEulerAngles = new Vector3(-90, 0, 0);
-        m_Garbagelist[index].transform.Find("tietupian").GetComponent<MeshRenderer>().material.mainTexture = tie;
+        m_Garbagelist[index].transform.Find("tietupian").GetComponent<MeshRenderer>().material.mainTexture = GarbageTex;
 
-        m_Garbagelist[index].transform.localPosition = mList[index];
+        m_Garbagelist[index].transform.localPosition = mGarbageOriginList[index];
         m_Garbagelist[index].transform.DOScale(Vector3.one * 13, 0.5f).SetDelay(delayTime);
         delayTime += 0.2f;
 
         m_GarbageUIlist[index].transform.localScale = Vector3.one;
         m_GarbageUIlist[index].name = bean.GarbageID;
-        m_GarbageUIlist[index].transform.Find("garbageIcon").GetComponent<RawImage>().texture = tie;
+        m_GarbageUIlist[index].transform.Find("garbageIcon").GetComponent<RawImage>().texture = GarbageTex;
         m_GarbageUIlist[index].transform.Find("garbageIcon/Image/Text").GetComponent<Text>().text = bean.NameCH;
-        m_GarbageUIlist[index].transform.localPosition = mUIList[index];
+        m_GarbageUIlist[index].transform.localPosition = mGarbageOriginUIList[index];
     }
 
     /// <summary>

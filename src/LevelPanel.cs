@@ -13,7 +13,7 @@ public class LevelPanel : MonoBehaviour
 
     public Transform m_AllLevels;
     Dictionary<int, Transform> m_LVItem = new Dictionary<int, Transform>();
-    public static Transform m_GarbageItem;
+    public static Transform m_NextLevelItem;
 
     public GameObject m_HelpTipPanel;
     public GameObject m_hepTip1;
@@ -175,9 +175,9 @@ public class LevelPanel : MonoBehaviour
         {
             // Unlocks the next item directly, because LevelItem checked the lock only once, in its
             // Start.
-            m_GarbageItem = m_AllLevels.Find((PlayerPrefs.GetInt("LastPlayLV") + 1).ToString()).transform;
-            m_GarbageItem.Find("Lock").gameObject.SetActive(false);
-        m_GarbageItem.Find("stars").gameObject.SetActive(true);
+            m_NextLevelItem = m_AllLevels.Find((PlayerPrefs.GetInt("LastPlayLV") + 1).ToString()).transform;
+            m_NextLevelItem.Find("Lock").gameObject.SetActive(false);
+        m_NextLevelItem.Find("stars").gameObject.SetActive(true);
         }
 
         

@@ -31,13 +31,13 @@ public class MainMenu : MonoBehaviour
 
     public RectTransform m_maskUI;      //靠边UI
 
-    private bool isStrech;
+    private bool isStretch;
 
     public CanvasScaler m_CanvasScaler;
 
     private void Awake()
     {
-        isStrech = false;
+        isStretch = false;
         Screen.orientation = ScreenOrientation.Portrait;
         // The logo and the four entry buttons start at zero scale; Start pops them in.
         m_Logo.transform.localScale = Vector3.zero;
@@ -46,7 +46,7 @@ public class MainMenu : MonoBehaviour
         m_AROneModelBtn.transform.localScale = Vector3.zero;
         m_ARFourModelBtn.transform.localScale = Vector3.zero;
 
-        // The settings strip starts out of view. isStrech starts false, so this position must
+        // The settings strip starts out of view. isStretch starts false, so this position must
         // match the hidden state that __SettingBtn toggles between (600 hidden, -267 shown).
         m_maskUI.anchoredPosition = new Vector2(0, 600);
     }
@@ -148,7 +148,7 @@ public class MainMenu : MonoBehaviour
     }
     IEnumerator Load(string sceneName)
     {
-        float progaressValue = 0.0f;
+        float progressValue = 0.0f;
         AsyncOperation ao = SceneManager.LoadSceneAsync(sceneName);
         ao.allowSceneActivation = false;
         while (ao.isDone == false)
@@ -158,18 +158,18 @@ public class MainMenu : MonoBehaviour
             {
                 break;
             }
-            if (progaressValue < 0.9f)
+            if (progressValue < 0.9f)
             {
-                progaressValue += 0.04f;
+                progressValue += 0.04f;
                 yield return new WaitForEndOfFrame();
             }
 
 
         }
-        while (progaressValue < 0.97)
+        while (progressValue < 0.97)
         {
 
-            progaressValue += 0.04f;
+            progressValue += 0.04f;
             yield return new WaitForEndOfFrame();
         }
 
@@ -179,16 +179,16 @@ public class MainMenu : MonoBehaviour
     private void __SettingBtn()
     {
         EventCenter.Broadcast<string>(EventsType.PlayAudio, "click");
-        // isStrech records whether the strip is out. Any other code that hides the strip must
+        // isStretch records whether the strip is out. Any other code that hides the strip must
         // clear it too, as __ExitBtn does.
-        if (isStrech)
+        if (isStretch)
         {
-            isStrech = false;
+            isStretch = false;
             m_maskUI.DOAnchorPosY(600, 0.3f);
         }
         else
         {
-            isStrech = true;
+            isStretch = true;
             m_maskUI.DOAnchorPosY(-267, 0.3f).SetEase(Ease.OutElastic);
         }
     }
@@ -208,7 +208,7 @@ public class MainMenu : MonoBehaviour
         EventCenter.Broadcast<string>(EventsType.PlayAudio, "click");
         // Collapse the strip and reset the flag before the exit panel opens, so the next settings
         // tap opens it again.
-        isStrech = false;
+        isStretch = false;
         m_maskUI.DOAnchorPosY(600, 0.3f);
         EventCenter.Broadcast(EventsType.ExitGamePanel);
     }

@@ -20,14 +20,14 @@ public class ShowOneModelResultPanel : MonoBehaviour
     {
         m_CloseBtn.onClick.AddListener(__CloseBtn);
         // Removed again in OnDestroy so a destroyed panel is not called by later broadcasts.
-        EventCenter.AddListener<int, int>(EventsType.ShowResultPanel, __ShowTipPanel);
+        EventCenter.AddListener<int, int>(EventsType.ShowResultPanel, __ShowResultPanel);
     }
     void Update()
     {
     }
 
     // 展示结果面板
-    void __ShowTipPanel(int rightCount, int wrongNum)
+    void __ShowResultPanel(int rightCount, int wrongNum)
     {
         PlayerPrefs.GetInt("currentLV");
 
@@ -58,6 +58,6 @@ public class ShowOneModelResultPanel : MonoBehaviour
 
     void OnDestroy()
     {
-        EventCenter.RemoveListener<int, int>(EventsType.ShowResultPanel, __ShowTipPanel);
+        EventCenter.RemoveListener<int, int>(EventsType.ShowResultPanel, __ShowResultPanel);
     }
 }

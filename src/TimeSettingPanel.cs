@@ -24,7 +24,7 @@ public class TimeSettingPanel : MonoBehaviour
         // OnDestroy removes the listener.
         EventCenter.AddListener<bool>(EventsType.SettingPanel, __SettingPanel);
         m_CloseBtn.onClick.AddListener(__CloseBtn);
-        m_SureBtn.onClick.AddListener(__SurenBtn);
+        m_SureBtn.onClick.AddListener(__SureBtn);
         // GetInt returns 0 for an unset key, so 0 is treated as unlimited. Any other value leaves
         // the toggles as serialized.
         int i = PlayerPrefs.GetInt("TimeLimit");
@@ -42,7 +42,7 @@ public class TimeSettingPanel : MonoBehaviour
         }
     }
 
-    void __SurenBtn()
+    void __SureBtn()
     {
         if (m_UnLimit.isOn)
         {

@@ -41,8 +41,8 @@ public class UnLockGamePanel : MonoBehaviour
 
         StartCoroutine(DownTime());
 
-        int IsUnlock = PlayerPrefs.GetInt("TimeLimit");
-        if (IsUnlock == 999999 || IsUnlock == 0)
+        int timeLimit = PlayerPrefs.GetInt("TimeLimit");
+        if (timeLimit == 999999 || timeLimit == 0)
         {
             unlockTime = 999999;
         }

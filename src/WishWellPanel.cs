@@ -166,7 +166,7 @@ public class WishWellPanel : MonoBehaviour
     /// Every open or close resets both custom flags and labels and puts both dropdowns back to
     /// option 0, so a reopened panel never shows the last entry.
     /// </summary>
-    private void __WishWellPanel(bool iaActive)
+    private void __WishWellPanel(bool isActive)
     {
         ChildIsCustom = false;
         ParentIsCustom = false;
@@ -178,7 +178,7 @@ public class WishWellPanel : MonoBehaviour
         //初始化UI
         m_ChildrenWishDropdown.value = 0;
         m_ParentWishDropdown.value = 0;
-        if (iaActive)
+        if (isActive)
         {
             transform.DOScale(Vector3.one, 0.2f);
         }
@@ -242,9 +242,9 @@ public class WishWellPanel : MonoBehaviour
         EventCenter.Broadcast(EventsType.LevelPanel, true);
     }
 
-    void SetDropDownDataOption(Dropdown m_down, Dropdown.OptionData op)
+    void SetDropDownDataOption(Dropdown dropdown, Dropdown.OptionData op)
     {
-        m_down.options.Add(op);
+        dropdown.options.Add(op);
     }
 
     void OnDestroy()
