@@ -375,10 +375,10 @@ public class ARFourModelScene : MonoBehaviour {
     {
         // Textures are loaded by the item's English name from Resources/ARGarbage.
         Texture2D GarbageTex = Resources.Load<Texture2D>("ARGarbage/" + bean.NameEN);
-        m_Garbagelist[index].GetComponent<GarbageItemInfo>().InintGarbageInfo(bean.NameCH, bean.GarbageType, GarbageTex);
+        m_Garbagelist[index].GetComponent<GarbageItemInfo>().InitGarbageInfo(bean.NameCH, bean.GarbageType, GarbageTex);
         m_Garbagelist[index].transform.localPosition = mGarbageOriginList[index];
 
-        m_GarbageUIlist[index].GetComponent<GarbageUIItemInfo>().InintGarbageInfo(bean.NameCH, bean.GarbageType, GarbageTex);
+        m_GarbageUIlist[index].GetComponent<GarbageUIItemInfo>().InitGarbageInfo(bean.NameCH, bean.GarbageType, GarbageTex);
         m_GarbageUIlist[index].transform.localPosition = mGarbageOriginUIList[index];
     }
 

@@ -12,13 +12,13 @@ public class ChangeARDataSet : MonoBehaviour
     public void OneRubbish()
     {
         // The other set is removed first, so only one of the two rubbish sets is active at a time.
-        LoadAndUpDataSet.DeactivateDateset("rubbishFour"); //先关闭之前的数据标记
+        LoadAndUpDataSet.DeactivateDataset("rubbishFour"); //先关闭之前的数据标记
         LoadAndUpDataSet.LoadDataSet("rubbishONE");         //再打开现在的数据标记
     }
 
     public void FourRubbish()
     {
-        LoadAndUpDataSet.DeactivateDateset("rubbishONE"); //先关闭之前的数据标记
+        LoadAndUpDataSet.DeactivateDataset("rubbishONE"); //先关闭之前的数据标记
         LoadAndUpDataSet.LoadDataSet("rubbishFour");  
     }
 

@@ -27,7 +27,7 @@ public class GarbageItemInfo : MonoBehaviour {
        
 	}
 
-    public void InintGarbageInfo(string GarbageName,string Type, Texture2D tex)
+    public void InitGarbageInfo(string GarbageName,string Type, Texture2D tex)
     { 
         m_GarbageName.text = GarbageName;
         garbageType = Type;

@@ -43,7 +43,7 @@ public class GarbageUIItemInfo : MonoBehaviour, IBeginDragHandler, IDragHandler,
     {
 
     }
-    public void InintGarbageInfo(string GarbageName, string Type, Texture2D tex)
+    public void InitGarbageInfo(string GarbageName, string Type, Texture2D tex)
     {
 
         m_GarbageName.text = GarbageName;
@@ -123,7 +123,7 @@ out newPosition
             {
                 TranshInfo info = hit.transform.GetComponent<TranshInfo>();
                 // Matching is an exact string compare between the bin's type and the type given in
-                // InintGarbageInfo.
+                // InitGarbageInfo.
                 if (info.m_TranshType == garbageType)
                 {
 

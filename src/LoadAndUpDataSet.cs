@@ -9,7 +9,7 @@ public class LoadAndUpDataSet : MonoBehaviour
         /// 这个方法是关闭数据集，给数据集传一个字符串
         /// </summary>
         /// <param name="datasetName">数据集名称</param>
-        public static void DeactivateDateset(string datasetName)
+        public static void DeactivateDataset(string datasetName)
         {
             var tracker = TrackerManager.Instance.GetTracker<ObjectTracker>(); //给物体追踪器赋值
             List<DataSet> activeDatasets = tracker.GetActiveDataSets().ToList(); //激活的数据集存放在列表里
