@@ -32,11 +32,11 @@ public class ARCardLeanScene : MonoBehaviour
     {
         // On shorter screens the canvas matches height. For example, 2048x1536 gives 1.33 and
         // switches; 1920x1080 gives 1.78 and keeps the default.
-        if ((float)Screen.height / (float)Screen.width < 1.6)
+        if ((float)Screen.height / Screen.width < 1.6)
         {
             GameObject.Find("UICanvas").GetComponent<CanvasScaler>().matchWidthOrHeight = 1;
         }
-        GarbageIconParent.gameObject.SetActive(false);
+        GarbageIconParent.SetActive(false);
         m_GarbageIntro.text = "";
         EventTriggerListener.Get(m_BackBack).onClick = __ClickBack;
         EventCenter.AddListener<string>(EventsType.RecognizedTarget, __PlayRusult);
@@ -56,7 +56,7 @@ public class ARCardLeanScene : MonoBehaviour
         // Runs on every recognised item, before this item's texture and clips are loaded.
         Resources.UnloadUnusedAssets();
         System.GC.Collect();
-        GarbageIconParent.gameObject.SetActive(true);
+        GarbageIconParent.SetActive(true);
         GarbageInfoListBean bean = ExcelParser.DataMgrBase<GarbageInfoListMgr>.instance.GetDataById(targetName);
         Debug.Log(targetName);
         Debug.Log(bean.DescCH);

@@ -31,7 +31,7 @@ public class ARCardQuesScene : MonoBehaviour {
     public Material mart_Wet;
     void Start () {
         // Same ratio rule as the learning scene, but it only partly leans toward height (0.75).
-        if ((float)Screen.height / (float)Screen.width < 1.6)
+        if ((float)Screen.height / Screen.width < 1.6)
         {
             GameObject.Find("UICanvas").GetComponent<CanvasScaler>().matchWidthOrHeight = 0.75f;
         }
@@ -86,13 +86,13 @@ public class ARCardQuesScene : MonoBehaviour {
         // The icon restarts at y = -90, waits 1 s, then drops to y = -600 over 0.5 s. The bin's
         // "Close" animation plays only when that drop finishes.
         m_GarbageIconParent.localScale = Vector3.one;
-        m_GarbageIconParent.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, -90, 0);
+        m_GarbageIconParent.anchoredPosition = new Vector3(0, -90, 0);
         bool isRight = false;
         GarbageInfoListBean dataById = ExcelParser.DataMgrBase<GarbageInfoListMgr>.instance.GetDataById(targetName);
         Texture2D GarbageTex = Resources.Load<Texture2D>("ARGarbage/" + dataById.NameEN);
         m_GarbageIcon.texture = GarbageTex;
         mAction.Play("Open");
-        m_GarbageIconParent.GetComponent<RectTransform>().DOAnchorPosY(-600, 0.5f, false).SetDelay(1).OnComplete(()=> {
+        m_GarbageIconParent.DOAnchorPosY(-600, 0.5f, false).SetDelay(1).OnComplete(()=> {
             
             mAction.Play("Close");
         });
@@ -121,7 +121,7 @@ public class ARCardQuesScene : MonoBehaviour {
         if (isRight)
         {
             EventCenter.Broadcast<string>(EventsType.PlayAudio, "right");
-            dui.transform.DOScale(Vector3.one * 1.0f, 0.3f).OnComplete(() =>
+            dui.transform.DOScale(Vector3.one, 0.3f).OnComplete(() =>
             {
 
             });
@@ -129,7 +129,7 @@ public class ARCardQuesScene : MonoBehaviour {
         else
         {
             EventCenter.Broadcast<string>(EventsType.PlayAudio, "wrong");
-            cuo.transform.DOScale(Vector3.one * 1.0f, 0.3f).OnComplete(() =>
+            cuo.transform.DOScale(Vector3.one, 0.3f).OnComplete(() =>
             {
                 
             });

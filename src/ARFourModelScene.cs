@@ -58,7 +58,7 @@ public class ARFourModelScene : MonoBehaviour {
         Screen.orientation = ScreenOrientation.LandscapeLeft;
         // Landscape ratio rule. For example, 1920x1080 gives 1.78 and matches width; 2340x1080
         // gives 2.17 and matches height.
-        if ((float)Screen.width / (float)Screen.height < 2)
+        if ((float)Screen.width / Screen.height < 2)
         {
             m_CanvasScaler.matchWidthOrHeight = 0;
         }
@@ -129,7 +129,7 @@ public class ARFourModelScene : MonoBehaviour {
         // The ratio is read again after 2 s, once the landscape orientation set in Awake is in
         // place.
         yield return new WaitForSeconds(2);
-        if ((float)Screen.width / (float)Screen.height < 2)
+        if ((float)Screen.width / Screen.height < 2)
         {
             m_CanvasScaler.matchWidthOrHeight = 0;
         }
@@ -344,7 +344,6 @@ public class ARFourModelScene : MonoBehaviour {
         answerCount = 0;
         RightCount = 0;
         WrongCount = 0;
-        List<int> id = new List<int>();
         List<int> randomIndex = new List<int>();
         // Picks 10 distinct indices in 0..199, so GarbageBeanList needs at least 200 entries. The
         // loop ends because 200 is more than 10.
@@ -358,7 +357,6 @@ public class ARFourModelScene : MonoBehaviour {
         }
         for (int i = 0; i < 10; i++)
         {
-            id.Add(i);
             m_AnswerTipList[i].Find("Right_tip").gameObject.SetActive(false);
             m_AnswerTipList[i].Find("wrong_Tip").gameObject.SetActive(false);
             int index = randomIndex[i];

@@ -118,7 +118,7 @@ public class AROneModelScene : MonoBehaviour
         TargetRubbish.localScale = Vector3.zero;
 
         //针对不同屏占比的电子设备，微调UI偏移
-        if (((float)Screen.height / (float)Screen.width) < 1.7)
+        if ((float)Screen.height / Screen.width < 1.7)
         {
             GameObject.Find("UICanvas").GetComponent<CanvasScaler>().matchWidthOrHeight = 0.75f;
         }
@@ -219,15 +219,15 @@ public class AROneModelScene : MonoBehaviour
                 InitGarbage(indexList[r_Index], DryBeanList[r]);
                 indexList.RemoveAt(r_Index);
 
-                r_Index = UnityEngine.Random.Range(0, 3);
+                r_Index = UnityEngine.Random.Range(0, indexList.Count);
                 InitGarbage(indexList[r_Index], WetBeanList[r]);
                 indexList.RemoveAt(r_Index);
 
-                r_Index = UnityEngine.Random.Range(0, 2);
+                r_Index = UnityEngine.Random.Range(0, indexList.Count);
                 InitGarbage(indexList[r_Index], HarmfulBeanList[r]);
                 indexList.RemoveAt(r_Index);
 
-                r_Index = UnityEngine.Random.Range(0, 1);
+                r_Index = UnityEngine.Random.Range(0, indexList.Count);
                 InitGarbage(indexList[r_Index], RecycleBeanList[r]);
                 indexList.RemoveAt(r_Index);
 
@@ -241,15 +241,15 @@ public class AROneModelScene : MonoBehaviour
             InitGarbage(indexList[r_Index], DryBeanList[r]);
             indexList.RemoveAt(r_Index);
 
-            r_Index = UnityEngine.Random.Range(0, 3);
+            r_Index = UnityEngine.Random.Range(0, indexList.Count);
             InitGarbage(indexList[r_Index], WetBeanList[r]);
             indexList.RemoveAt(r_Index);
 
-            r_Index = UnityEngine.Random.Range(0, 2);
+            r_Index = UnityEngine.Random.Range(0, indexList.Count);
             InitGarbage(indexList[r_Index], HarmfulBeanList[r]);
             indexList.RemoveAt(r_Index);
 
-            r_Index = UnityEngine.Random.Range(0, 1);
+            r_Index = UnityEngine.Random.Range(0, indexList.Count);
             InitGarbage(indexList[r_Index], RecycleBeanList[r]);
             indexList.RemoveAt(r_Index);
         }
@@ -474,7 +474,7 @@ public class AROneModelScene : MonoBehaviour
             TargetRubbish.localScale = Vector3.zero;
             TargetRubbish.localPosition = Vector3.zero;
             TargetRubbish.localEulerAngles = Vector3.zero;
-            TargetRubbish.transform.DOScale(Vector3.one, 0.2f).SetEase(Ease.OutElastic).OnComplete(() =>
+            TargetRubbish.DOScale(Vector3.one, 0.2f).SetEase(Ease.OutElastic).OnComplete(() =>
             {
                 // A bin type chosen earlier skips the setup panel and starts a round directly.
                 if (m_Trash1.m_HadSetting)
@@ -510,7 +510,7 @@ public class AROneModelScene : MonoBehaviour
             m_Trash_ma.mainTexture = tex;
             for (int i = 0; i < m_Garbagelist.Count; i++)
             {
-                m_Garbagelist[i].gameObject.SetActive(true);
+                m_Garbagelist[i].SetActive(true);
             }
         }
     }

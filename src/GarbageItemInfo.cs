@@ -36,6 +36,6 @@ public class GarbageItemInfo : MonoBehaviour {
         // scale 13.
         m_GarbageName.transform.localEulerAngles = new Vector3(-90, -180, 0);
         transform.localEulerAngles = new Vector3(-90, 180, 0);
-        transform.transform.localScale = Vector3.one * 13;
+        transform.localScale = Vector3.one * 13;
     }
 }

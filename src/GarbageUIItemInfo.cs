@@ -51,7 +51,7 @@ public class GarbageUIItemInfo : MonoBehaviour, IBeginDragHandler, IDragHandler,
         m_Icon.texture = tex;
         // Items may be spawned into a scaled layout or reused after the shrink-to-zero tween, so
         // scale is reset to one here.
-        transform.transform.localScale = Vector3.one;
+        transform.localScale = Vector3.one;
     }
     public void OnBeginDrag(PointerEventData eventData)
     {

@@ -100,11 +100,11 @@ public class LevelPanel : MonoBehaviour
 
         if (isActive)
         {
-            base.transform.DOScale(Vector3.one, 0.2f);
+            transform.DOScale(Vector3.one, 0.2f);
         }
         else
         {
-            base.transform.DOScale(Vector3.zero, 0.2f);
+            transform.DOScale(Vector3.zero, 0.2f);
         }
 
     }
@@ -175,7 +175,7 @@ public class LevelPanel : MonoBehaviour
         {
             // Unlocks the next item directly, because LevelItem checked the lock only once, in its
             // Start.
-            m_NextLevelItem = m_AllLevels.Find((PlayerPrefs.GetInt("LastPlayLV") + 1).ToString()).transform;
+            m_NextLevelItem = m_AllLevels.Find((PlayerPrefs.GetInt("LastPlayLV") + 1).ToString());
             m_NextLevelItem.Find("Lock").gameObject.SetActive(false);
         m_NextLevelItem.Find("stars").gameObject.SetActive(true);
         }

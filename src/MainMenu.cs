@@ -56,7 +56,7 @@ public class MainMenu : MonoBehaviour
         // In portrait, a height/width ratio under 1.6 means a wide screen, and the canvas then
         // matches height. For example, 2048x1536 gives 1.33 and matches height, while 1920x1080
         // gives 1.78 and keeps the scaler's own setting.
-        if ((float)Screen.height / (float)Screen.width < 1.6f)
+        if ((float)Screen.height / Screen.width < 1.6f)
         {
             m_CanvasScaler.matchWidthOrHeight = 1;
         }
@@ -104,7 +104,7 @@ public class MainMenu : MonoBehaviour
 
     IEnumerator SetCanvasScaler() {
         yield return new WaitForSeconds(2f);
-        if ((float)Screen.height / (float)Screen.width < 1.6f) {
+        if ((float)Screen.height / Screen.width < 1.6f) {
             m_CanvasScaler.matchWidthOrHeight = 1;
         }
         else {

@@ -17,7 +17,7 @@ public class SelfRote : MonoBehaviour
     public static bool IsRun = true;
     void Start()
     {
-        target = base.gameObject.transform;
+        target = transform;
     }
 
     // 每帧旋转物体

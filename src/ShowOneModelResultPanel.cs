@@ -29,8 +29,6 @@ public class ShowOneModelResultPanel : MonoBehaviour
     // 展示结果面板
     void __ShowResultPanel(int rightCount, int wrongNum)
     {
-        PlayerPrefs.GetInt("currentLV");
-
         //获得分数
         m_RightResult.text = "答对：" + rightCount;
         m_WrongResult.text = "答错：" + wrongNum;

@@ -104,7 +104,7 @@ public class UnLockGamePanel : MonoBehaviour
         {
             // Draws without replacement from the shrinking list (6-i items left), which shuffles
             // the candidates over the buttons.
-            int index = (int)UnityEngine.Random.Range(0, (6 - i));
+            int index = UnityEngine.Random.Range(0, answers.Count);
             answer[i].transform.GetChild(0).GetComponent<Text>().text = answers[index].ToString();
             answers.RemoveAt(index);
         }

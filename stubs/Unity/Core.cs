@@ -27,7 +27,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public bool activeSelf { get; private set; } = true;
         public Transform transform { get; }
-        public GameObject gameObject { get { return this; } }
         public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
         /// <summary>Passing typeof(RectTransform) gives the object a RectTransform, as for UI.</summary>
